@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using PELDEBEX.ServerCluster.Database;
+
+namespace PELDEBEX.ServerCluster.Common
+{
+    public class MSWordTemplateBase : EntityDao<MSWordTemplate>
+    {
+        public static IList<MSWordTemplate> LoadAllByTemplateType(
+            Access access,
+            MSWordTemplateType templateType)
+        {
+            Parameters parameters = new Parameters();
+            parameters.Add("@templateType", (int)templateType);
+            return LoadAll(access, Queries.MSWordTemplate.LoadAllByTemplateType, parameters, 120);
+        }
+    }
+}

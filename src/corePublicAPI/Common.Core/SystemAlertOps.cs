@@ -1,0 +1,12 @@
+using PELDEBEX.ServerCluster.Database;
+
+namespace PELDEBEX.ServerCluster.Common
+{
+    public class SystemAlertBase : EntityDao<SystemAlert>
+    {
+    }
+
+    public class SystemAlertOps
+    {
+    }
+}
