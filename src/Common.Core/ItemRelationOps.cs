@@ -64,7 +64,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Parameters parameters = new Parameters();
 
-            string query = Queries.ItemRelation.LoadAllByTypeAndId2;
+            string query = Queries.ItemRelation.LoadAllByTypeAndIdAndDirection;
             parameters.Add("LeftType", entityType.ToString());
             parameters.Add("RightId", itemId);
             parameters.Add("RightType", itemType.ToString());
@@ -106,7 +106,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Parameters parameters = new Parameters();
 
-            string query = Queries.ItemRelation.LoadAllByItem4;
+            string query = Queries.ItemRelation.LoadAllByItem5;
             parameters.Add("RightId", itemId);
             parameters.Add("RightType", itemType.ToString());
 
@@ -183,7 +183,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Parameters parameters = new Parameters();
 
-            string query = Queries.ItemRelation.LoadAllByItem2;
+            string query = Queries.ItemRelation.LoadAllByTypeAndId;
             parameters.Add("RightId", itemId);
             parameters.Add("RightType", itemType.ToString());
             parameters.Add("Direction", direction.ToString());
@@ -203,8 +203,8 @@ namespace PELDEBEX.ServerCluster.Common
             string command = Queries.ItemRelation.LoadAllByItem;
             Parameters parameters = new Parameters();
 
-            parameters.Add("RightType", itemType.ToString());
-            parameters.Add("RightId", itemId);
+            parameters.Add("itemType", itemType.ToString());
+            parameters.Add("itemId", itemId);
 
             return EntityDao.LoadAll<Guid>(access, command, parameters);
         }

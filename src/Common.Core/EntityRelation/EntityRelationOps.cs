@@ -16,7 +16,7 @@ namespace PELDEBEX.ServerCluster.Common
             Parameters parameters = new();
             parameters.Add("userId", userId);
 
-            return EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAllBusinessRelations, parameters, 120);
+            return EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAllBusinessRelationsByUserId, parameters, 120);
         }
 
         //----------------------------------------------------------------------------//
@@ -65,7 +65,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("rightType", rightType.ToString());
             parameters.Add("type", type.ToString());
 
-            return EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAll, parameters, 120);
+            return EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadByType, parameters, 120);
         }
 
         //----------------------------------------------------------------------------//
@@ -83,7 +83,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("rightType", rightType.ToString());
             parameters.Add("type", type.ToString());
 
-            return EntityDao.LoadAll<EntityRelation>(access, Queries.EntityRelation.LoadAll, parameters, 120);
+            return EntityDao.LoadAll<EntityRelation>(access, Queries.EntityRelation.LoadAllRelations, parameters, 120);
         }
 
         //------------------------------------------------------------------------//
@@ -103,7 +103,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("rightId", rightId);
             parameters.Add("type", type.ToString());
 
-            return EntityDao.LoadAll<System.Guid>(access, Queries.EntityRelation.LoadAll, parameters, 120).Count != 0;
+            return EntityDao.LoadAll<System.Guid>(access, Queries.EntityRelation.LoadIdByTypeAndId, parameters, 120).Count != 0;
         }
 
         //----------------------------------------------------------------------------//
@@ -186,7 +186,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("rightType", rightType.ToString());
             parameters.Add("type", type.ToString());
 
-            IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAll, parameters, 120);
+            IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAllEntity2, parameters, 120);
 
             Delete(access, relations);
         }
@@ -204,7 +204,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("leftId", leftId);
             parameters.Add("type", type.ToString());
 
-            IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAll, parameters, 120);
+            IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAllEntity, parameters, 120);
 
             Delete(access, relations);
         }
@@ -215,11 +215,10 @@ namespace PELDEBEX.ServerCluster.Common
             Parameters parameters = new();
             string sql = Queries.EntityRelation.LoadAllBusinessRelationsByTypeAndId;
 
-            parameters.Add("type", type.ToString());
-            parameters.Add("id", id);
+            parameters.Add("entityType", type.ToString());
+            parameters.Add("entityId", id);
 
-            parameters.Add("type", type.ToString());
-            parameters.Add("id", id);
+            parameters.Add("userId", Utils.Common.ContextHeader.GetHeader<System.Guid>(Util.Variables.UserId));
 
             IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, sql, parameters, 120);
 
@@ -232,11 +231,8 @@ namespace PELDEBEX.ServerCluster.Common
             Parameters parameters = new();
             string sql = Queries.EntityRelation.LoadAllProjectRelationsByTypeAndId;
 
-            parameters.Add("type", type.ToString());
-            parameters.Add("id", id);
-
-            parameters.Add("type", type.ToString());
-            parameters.Add("id", id);
+            parameters.Add("entityType", type.ToString());
+            parameters.Add("entityId", id);
 
             IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, sql, parameters, 120);
 

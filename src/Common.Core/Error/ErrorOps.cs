@@ -42,10 +42,10 @@ namespace PELDEBEX.ServerCluster.Common
                 case "System.ArgumentNullException":
                     throw new CoreException(ErrorCode.ArgumentNullException);
 
-                case "System.PathTooLongException":
+                case "System.IO.PathTooLongException":
                     throw new CoreException(ErrorCode.PathTooLongException);
 
-                case "System.DirectoryNotFoundException":
+                case "System.IO.DirectoryNotFoundException":
                     throw new CoreException(ErrorCode.DirectoryNotFoundException);
 
                 case "System.UnauthorizedAccessException":

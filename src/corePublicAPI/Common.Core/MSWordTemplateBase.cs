@@ -10,7 +10,7 @@ namespace PELDEBEX.ServerCluster.Common
             MSWordTemplateType templateType)
         {
             Parameters parameters = new Parameters();
-            parameters.Add("@templateType", (int)templateType);
+            parameters.Add("@templateType", templateType.ToString());
             return LoadAll(access, Queries.MSWordTemplate.LoadAllByTemplateType, parameters, 120);
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using PELDEBEX.ServerCluster.Common.Item;
 using PELDEBEX.ServerCluster.Database;
 using PELDEBEX.ServerCluster.Object;
 
@@ -30,24 +29,18 @@ namespace PELDEBEX.ServerCluster.Common
                             FROM BinaryFile
                             GROUP BY ObjectPath
                          ) bfMax ON 
-                         bf.ObjectPath = bfMax.ObjectPath AND bf.TimeStamp=bfMax.MaxTimeStamp
-                WHERE	bf.DepotId=@depotId";
+                         bf.ObjectPath = bfMax.ObjectPath AND bf.TimeStamp=bfMax.MaxTimeStamp";
 
             public static readonly string CalculatePartialBinaryFilesTotalSizeQuery = @"
                 SELECT SUM(BinaryFile.Size) AS TotalSize 
                     FROM BinaryFile 
                     INNER JOIN 
                         (SELECT ObjectPath, MAX(TimeStamp) AS MaxTimeStamp 
-                            FROM BinaryFile WHERE DepotId = @depotId GROUP BY ObjectPath) BinaryFileMax 
+                            FROM BinaryFile WHERE Created >= @created GROUP BY ObjectPath) BinaryFileMax 
                     ON 
                         BinaryFile.ObjectPath = BinaryFileMax.ObjectPath 
                     AND 
                         BinaryFile.TimeStamp = BinaryFileMax.MaxTimeStamp 
-                INNER JOIN Depot ON BinaryFile.DepotID = Depot.ID 
-                INNER JOIN Repository ON Repository.ID = Depot.RepositoryID 
-                INNER JOIN  TenantInfoBasedPartition TIBP ON Repository.TenantInfoBasedPartitionID = TIBP.ID 
-                INNER JOIN Tenant on Tenant.ID = TIBP.TenantID 
-                WHERE  Tenant.ID = @TenantId
             ";
         }
 
@@ -56,12 +49,12 @@ namespace PELDEBEX.ServerCluster.Common
             public static string LoadByTypeAndId = @"
                 SELECT *
                 FROM EntityRelation
-                WHERE LeftType=@leftType1 AND RightType=@rightType1 AND
+                WHERE LeftType=@leftType AND LeftId=@leftId AND RightType=@rightType AND RightId=@rightId AND
                        Type=@type AND IsRemoved=0
                 UNION ALL
                 SELECT *
                 FROM EntityRelation
-                WHERE RightType=@leftType2 AND LeftType=@rightType2 AND
+                WHERE RightType=@leftType AND RightId=@leftId AND LeftType=@rightType AND LeftId=@rightId AND
                       Type=@type AND IsRemoved=0
             ";
 
@@ -108,12 +101,12 @@ namespace PELDEBEX.ServerCluster.Common
             ";
 
             public const string LoadAllEntities = @"
-                SELECT	RightId Id, RightType Type
+                SELECT	RightId Id, RightType EntityType
                 FROM		EntityRelation
                 WHERE	LeftType=@leftType1 AND LeftId=@leftId1 AND 
                             Type=@type1 AND IsRemoved=0
                 UNION
-                SELECT	LeftId Id, LeftType Type
+                SELECT	LeftId Id, LeftType EntityType
                 FROM		EntityRelation
                 WHERE	RightType=@leftType2 AND RightId=@leftId2 AND 
                             Type=@type2 AND IsRemoved=0
@@ -295,29 +288,29 @@ namespace PELDEBEX.ServerCluster.Common
             public static string Load = @"
                 SELECT  * 
                 FROM    ItemNew
-                WHERE   ItemId=@itemId AND ItemType=@itemType AND IsRemoved=@isRemoved --modified by yyh only read the notremoved - 2017-09-14
+                WHERE   ItemId=@itemId AND ItemType=@itemType AND UserId=@userId AND Direction=@direction AND IsRemoved=0 --modified by yyh only read the notremoved - 2017-09-14
             ";
 
             public const string LoadAllByTypeAndId = @"
                 SELECT  * 
                 FROM    ItemNew
-                WHERE   ItemId=@itemId AND ItemType=@itemType AND IsRemoved=0
+                WHERE   ItemId=@item_id AND ItemType=@item_type AND IsRemoved=0
             ";
 
             public const string LoadAllByTimestamp = @"
-                SELECT * FROM ItemNew WHERE ItemType = @itemType AND 
-                            UserId = @userId AND Timestamp > @timestamp AND IsRemoved=@isRemoved
+                SELECT * FROM ItemNew WHERE ItemType = @item_type AND 
+                            UserId = @user_id AND Timestamp > @timestamp AND IsRemoved=@is_removed
                             ORDER BY Timestamp DESC
             ";
 
             public const string LoadAllByUserId = @"
                 SELECT * FROM ItemNew 
-                WHERE ItemType = @itemType AND UserId = @userId AND ItemId = @itemId AND IsRemoved=0
+                WHERE ItemType = @item_type AND UserId = @user_id AND ItemId = @item_id AND IsRemoved=0
             ";
 
             public const string ItemNewExistsQuery = @"SELECT Id FROM ItemNew 
-                        WHERE ItemType = @itemType AND ItemId=@itemId AND UserId = @userId
-                              AND Direction=@direction AND IsRemoved=0";
+                        WHERE ItemType = @item_type AND ItemId=@item_id AND UserId = @user_id
+                              AND Direction=@item_direction AND IsRemoved=0";
         }
 
         public class ItemRelation
@@ -325,9 +318,9 @@ namespace PELDEBEX.ServerCluster.Common
             public static string Load = @"
                 SELECT	*
                 FROM		ItemRelation
-                WHERE	LeftType=@entityType AND LeftId=@entityId AND
-                            RightType=@itemType AND RightId=@itemId AND
-                            Direction=@direction AND IsRemoved=@isRemoved
+                WHERE	LeftType=@left_type AND LeftId=@left_id AND
+                            RightType=@right_type AND RightId=@right_id AND
+                            Direction=@item_direction
             ";
 
             public const string Count = @"
@@ -348,8 +341,8 @@ namespace PELDEBEX.ServerCluster.Common
 
             public static readonly string LoadAllByEntity2 = @"
                 SELECT * FROM ItemRelation
-                WHERE RightType=@itemType AND RightId=@itemId AND IsRemoved=@isRemoved AND 
-                       ((LeftType=@entityType1 AND LeftId=@entityId1) OR (LeftType=@entityType2 AND LeftId=@entityId2))";
+                WHERE RightType=@rightType AND IsRemoved=0 AND 
+                       LeftType=@leftType AND LeftId=@leftId";
             
             public static readonly string LoadAllByItem2 = @"
                 SELECT DISTINCT ItemId Id, ItemType Type FROM ItemNew
@@ -367,52 +360,49 @@ namespace PELDEBEX.ServerCluster.Common
 
             public static readonly string LoadAllByItem5 = @"
                 SELECT * FROM ItemRelation
-                WHERE RightType = @itemType AND RightId=@itemId 
+                WHERE RightType = @rightType AND RightId=@rightId 
                         AND IsRemoved=0
             ";
 
             public static readonly string LoadAllSharedEntity = @"
-                SELECT	SE.EntityId
-                FROM		SharedEntity SE
-                WHERE	SE.EntityType=@entityType AND SE.UserId=@userId AND SE.IsRemoved = @isRemoved      
-                        AND ((SE.EntityId = @entityId) OR (SE.EntityId IN (SELECT Id FROM ItemNew WHERE ItemId=@entityId1 AND ItemType=@itemType AND IsRemoved=@isRemoved)))
+                SELECT	IR.*
+                FROM		ItemRelation IR INNER JOIN SharedEntity SE ON SE.EntityType=IR.LeftType AND SE.EntityId=IR.LeftId
+                WHERE	IR.RightType=@rightType AND IR.RightId=@rightId AND IR.IsRemoved=0
+                        AND SE.UserId=@userId AND SE.IsRemoved=0
             ";
             public static readonly string LoadAllByTypeAndId2 = @"
-                SELECT      LeftId Id, LeftType Type
-                FROM        ItemRelation
-                WHERE       RightType=@itemType AND RightId=@itemId AND IsRemoved=0 AND
-                            ((RightId NOT IN (SELECT LeftId FROM Article WHERE Type='Document' AND IsRemoved=0))
-                                OR RightId IN (SELECT LeftId FROM Article WHERE IsRemoved=0))
-                UNION ALL
-                SELECT      RightId Id, RightType Type
-                FROM        ItemRelation 
-                WHERE       LeftType=@itemType AND LeftId=@itemId AND IsRemoved=0 AND
-                            ((LeftId NOT IN (SELECT RightId FROM Article WHERE Type='Document' AND IsRemoved=0))
-                                OR LeftId IN (SELECT RightId FROM Article WHERE IsRemoved=0))
+                SELECT * FROM ItemRelation
+                WHERE LeftType=@leftType AND RightType=@rightType AND RightId=@rightId AND IsRemoved=0
+            ";
+
+            public static readonly string LoadAllByTypeAndIdAndDirection = @"
+                SELECT * FROM ItemRelation
+                WHERE LeftType=@leftType AND RightType=@rightType AND RightId=@rightId AND IsRemoved=0 AND
+                       Direction=@direction
             ";
 
             public static readonly string LoadAllByEntityTypeEntityIdItemTypeItemId = @"
                 SELECT * FROM ItemRelation
                 WHERE IsRemoved=0 AND 
-                       LeftType=@entityType AND LeftId=@entityId AND 
-                       RightType=@itemType AND RightId=@itemId
+                       LeftType=@leftType AND LeftId=@leftId AND 
+                       RightType=@rightType AND RightId=@rightId
             ";
 
             public static readonly string LoadAllByTypeAndId = @"
                 SELECT * FROM ItemRelation
-                WHERE RightType=@itemType AND RightId=@itemId AND IsRemoved=0 AND 
+                WHERE RightType=@rightType AND RightId=@rightId AND IsRemoved=0 AND 
                        Direction=@direction
             ";
 
             public static string LoadAllByItem = @"
-                SELECT * FROM ItemRelation
-                WHERE RightType = @itemType AND RightId=@itemId 
-                        AND (@isRemoved='0' OR IsRemoved=@isRemoved)
+                SELECT DISTINCT UserId FROM ItemNew
+                WHERE ItemType = @itemType AND ItemId=@itemId 
+                        AND IsRemoved=0
             ";
 
             public static string LoadAllByEntity = @"
                 SELECT * FROM ItemRelation
-                WHERE LeftType = @entityType AND LeftId=@entityId 
+                WHERE LeftType = @leftType AND LeftId=@leftId 
                         AND IsRemoved=0
             ";
         }
@@ -422,7 +412,7 @@ namespace PELDEBEX.ServerCluster.Common
             public static string Load = @"
                 SELECT * FROM PropertyRelation 
                 WHERE  LeftType = @leftType AND LeftId =@leftId AND RightType = @rightType 
-                        AND IsRemoved=0
+                        AND RightId = @rightId AND IsRemoved=0
             ";
         }
 

@@ -4,7 +4,6 @@ using PELDEBEX.ServerCluster.Data;
 using PELDEBEX.ServerCluster.Database;
 using PELDEBEX.ServerCluster.Object;
 using PELDEBEX.ServerCluster.Relation;
-using PELDEBEX.ServerCluster.Utilities;
 
 namespace PELDEBEX.ServerCluster.Common
 {

@@ -8,6 +8,11 @@ namespace PELDEBEX.ServerCluster.Common
 	{
 		private readonly ErrorCode m_errorCode;
 
+		public CoreException(ErrorCode errorCode) : base(errorCode.ToString())
+		{
+			m_errorCode = errorCode;
+		}
+
 		public ErrorCode ErrorCode { get { return m_errorCode; } }
 	}
 }

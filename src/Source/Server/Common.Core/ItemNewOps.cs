@@ -15,7 +15,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("item_id", itemId);
             parameters.Add("item_type", itemType.ToString());
 
-            return EntityDao<ItemNew>.LoadAll(access, Queries.ItemNew.LoadAll, parameters, timeout: 120);
+            return EntityDao<ItemNew>.LoadAll(access, Queries.ItemNew.LoadAllByTypeAndId, parameters, timeout: 120);
         }
 
         public static IList<ItemNew> LoadAll(Access access, Guid userId, ItemType itemType, DateTime timestamp, bool isRemoved)
@@ -26,7 +26,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("timestamp", timestamp);
             parameters.Add("is_removed", isRemoved);
 
-            return EntityDao<ItemNew>.LoadAll(access, Queries.ItemNew.LoadAllWithTimestampWithIsRemoved, parameters, timeout: 120);
+            return EntityDao<ItemNew>.LoadAll(access, Queries.ItemNew.LoadAllByTimestamp, parameters, timeout: 120);
         }
 
         public static IList<ItemNew> LoadAll(Access access, Guid userId, Guid itemId, ItemType itemType)
@@ -36,7 +36,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("item_id", itemId);
             parameters.Add("item_type", itemType.ToString());
 
-            return EntityDao<ItemNew>.LoadAll(access, Queries.ItemNew.LoadAllWithUserIdWithItemIdWithItemType, parameters, timeout: 120);
+            return EntityDao<ItemNew>.LoadAll(access, Queries.ItemNew.LoadAllByUserId, parameters, timeout: 120);
         }
 
         public static void Insert(Access access, IList<ItemNew> itemNews)
@@ -67,7 +67,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("user_id", itemNew.UserId);
             parameters.Add("item_direction", itemNew.Direction.ToString());
 
-            IList<ItemRelation> rights = EntityDao<ItemRelation>.LoadAll(access, Queries.ItemRelation.ExistsWithRightDirectionWithRightIdWithLeftType, parameters, timeout: 120);
+            IList<ItemRelation> rights = EntityDao<ItemRelation>.LoadAll(access, Queries.ItemNew.ItemNewExistsQuery, parameters, timeout: 120);
 
             return rights.Count > 0;
         }

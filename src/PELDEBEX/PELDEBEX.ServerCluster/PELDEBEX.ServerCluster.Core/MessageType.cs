@@ -1,0 +1,7 @@
+namespace PELDEBEX.ServerCluster.Core
+{
+	public enum MessageType
+	{
+		RelationInserted
+	}
+}

@@ -1,0 +1,8 @@
+namespace PELDEBEX.ServerCluster.Object
+{
+	public enum ItemType
+	{
+		Document,
+		Task
+	}
+}

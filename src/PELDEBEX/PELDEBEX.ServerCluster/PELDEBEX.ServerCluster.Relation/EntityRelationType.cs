@@ -1,0 +1,10 @@
+namespace PELDEBEX.ServerCluster.Relation
+{
+	public enum EntityRelationType
+	{
+		Administrative,
+		Business,
+		Membership,
+		Logical
+	}
+}

@@ -1,0 +1,9 @@
+namespace PELDEBEX.ServerCluster.Relation
+{
+	public enum ItemDirection
+	{
+		LeftToRight,
+		RightToLeft,
+		Bothway
+	}
+}

@@ -1,0 +1,8 @@
+namespace PELDEBEX.ServerCluster.Relation
+{
+	public enum PropertyType
+	{
+		Label,
+		Status
+	}
+}

@@ -1,0 +1,8 @@
+using PELDEBEX.ServerCluster.Data;
+
+namespace PELDEBEX.ServerCluster.Common
+{
+    public class SystemAlert : ModelBase
+    {
+    }
+}
