@@ -18,5 +18,17 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 			access.Execute(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Schema.sql")), null);
 			return access;
 		}
+
+		/// <summary>Stores a row of a table that has no model here (Category, SharedEntity, ...).</summary>
+		public static void Row(Access access, string table, params (string Column, object Value)[] values)
+		{
+			Parameters parameters = new Parameters();
+			foreach((string column, object value) in values)
+			{
+				parameters.Add(column, value);
+			}
+			access.Execute(string.Format("INSERT INTO {0} ({1}) VALUES (@{2})", table,
+				string.Join(", ", Array.ConvertAll(values, v => v.Column)), string.Join(", @", Array.ConvertAll(values, v => v.Column))), parameters);
+		}
 	}
 }
