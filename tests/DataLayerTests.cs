@@ -63,7 +63,8 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 			BinaryFileBase.Update(access, file);
 			SystemAlertBase.Update(access, alert);
 
-			Assert.Equal((5L, "/a.txt", file.DepotId), (BinaryFileBase.Read(access, fileId).Size, BinaryFileBase.Read(access, fileId).ObjectPath, BinaryFileBase.Read(access, fileId).DepotId));
+			BinaryFile read = BinaryFileBase.Read(access, fileId);
+			Assert.Equal((5L, "/a.txt", file.DepotId), (read.Size, read.ObjectPath, read.DepotId));
 			Assert.True(SystemAlertBase.Read(access, alert.Id).IsRemoved);
 			Assert.False(MSWordFieldBase.Read(access, field.Id).IsRemoved);
 			Assert.Equal(1, BinaryFileBase.Delete(access, fileId));

@@ -58,8 +58,8 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 
 			Assert.True(EntityRelationOps.Contains(access, EntityType.Category, category, EntityType.File, file1, EntityRelationType.Business));
 			Assert.False(EntityRelationOps.Contains(access, EntityType.Category, category, EntityType.File, tags, EntityRelationType.Business));
-			Assert.Equal(Sorted(file1, file2), Sorted(EntityRelationOps.LoadAllIds(access, EntityType.Category, category, EntityType.File, EntityRelationType.Business).ToArray()));
-			Assert.Equal(Sorted(file1, file2), Sorted(EntityRelationOps.LoadAllEntities(access, EntityType.Category, category, EntityRelationType.Business).Select(e => e.Id).ToArray()));
+			Assert.Equal(TestDatabase.Sorted(file1, file2), TestDatabase.Sorted(EntityRelationOps.LoadAllIds(access, EntityType.Category, category, EntityType.File, EntityRelationType.Business).ToArray()));
+			Assert.Equal(TestDatabase.Sorted(file1, file2), TestDatabase.Sorted(EntityRelationOps.LoadAllEntities(access, EntityType.Category, category, EntityRelationType.Business).Select(e => e.Id).ToArray()));
 			Assert.Equal(2, EntityRelationOps.LoadAllRelations(access, EntityType.Category, EntityType.File, EntityRelationType.Business).Count);
 			Assert.Equal(2, EntityRelationOps.LoadAllRelations(access, EntityType.Category, category, EntityType.File, EntityRelationType.Business).Count);
 			Assert.Equal(tags, EntityRelationBase.Load(access, EntityType.Tags, tags, EntityType.Category, category, EntityRelationType.Membership).LeftId);
@@ -136,11 +136,6 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 
 			EntityRelationOps.DeleteAllProjectRelations(access, EntityType.Category, category2);
 			Assert.Empty(EntityRelationOps.LoadAllRelations(access, EntityType.Category, EntityType.File, EntityRelationType.Business));
-		}
-
-		private static Guid[] Sorted(params Guid[] ids)
-		{
-			return ids.OrderBy(id => id).ToArray();
 		}
 	}
 }

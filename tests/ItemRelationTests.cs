@@ -28,6 +28,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 			ItemRelation removed = Store(EntityType.Category, Guid.NewGuid(), ItemType.Document, document, ItemDirection.LeftToRight);
 			ItemRelationOps.Update(access, new List<ItemRelation> { removed }, true);
 			TestDatabase.Row(access, "SharedEntity", ("EntityType", "Category"), ("EntityId", category2), ("UserId", user));
+			TestDatabase.Row(access, "SharedEntity", ("EntityType", "Company"), ("EntityId", company), ("UserId", Guid.NewGuid()));
 
 			Assert.Equal(Ids(r1), Ids(ItemRelationOps.LoadAll(access, EntityType.Category, category1, ItemType.Document)));
 			Assert.Equal(Ids(r1, r2), Ids(ItemRelationOps.LoadAll(access, EntityType.Category, ItemType.Document, document)));
@@ -76,7 +77,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 			Assert.Equal("relation", dispatcherName);
 			Assert.Equal("RelationInserted/Category/" + category1 + "/Document", topicText);
 			Assert.Equal(MessageType.RelationInserted, args.Type);
-			Assert.Equal(Sorted(reader1, reader2), Sorted(args.ToUserIds.ToArray()));
+			Assert.Equal(TestDatabase.Sorted(reader1, reader2), TestDatabase.Sorted(args.ToUserIds.ToArray()));
 			Assert.Equal((RelationMessageType.Forward, user, category1, ItemType.Document, document),
 				(message.Type, message.FromUserId, message.Entity.Id, message.ItemType, message.ItemIds.Single()));
 		}
@@ -112,17 +113,12 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 
 		private static Guid[] Ids(params ItemRelation[] relations)
 		{
-			return Sorted(relations.Select(relation => relation.Id).ToArray());
+			return TestDatabase.Sorted(relations.Select(relation => relation.Id).ToArray());
 		}
 
 		private static Guid[] Ids(IList<ItemRelation> relations)
 		{
 			return Ids(relations.ToArray());
-		}
-
-		private static Guid[] Sorted(params Guid[] ids)
-		{
-			return ids.OrderBy(id => id).ToArray();
 		}
 	}
 }

@@ -37,7 +37,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 			Template(MSWordTemplateType.Letter, false, 0);
 			Template(MSWordTemplateType.Letter, false, 0);
 
-			Assert.Equal(new[] { report.Id, other.Id }.OrderBy(id => id), MSWordTemplateOps.LoadByTemplateType(access, MSWordTemplateType.Report).Select(t => t.Id).OrderBy(id => id));
+			Assert.Equal(TestDatabase.Sorted(report.Id, other.Id), TestDatabase.Sorted(MSWordTemplateOps.LoadByTemplateType(access, MSWordTemplateType.Report).Select(t => t.Id).ToArray()));
 			Assert.Equal(2, MSWordTemplateBase.LoadAllByTemplateType(access, MSWordTemplateType.Letter).Count);
 			MSWordTemplate byDefault = MSWordTemplateOps.ReadDefault(access, MSWordTemplateType.Report);
 			Assert.Equal(report.Id, byDefault.Id);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Data.Sqlite;
 using PELDEBEX.ServerCluster.Database;
 
@@ -17,6 +18,11 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 			Access access = new Access(connection);
 			access.Execute(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Schema.sql")), null);
 			return access;
+		}
+
+		public static Guid[] Sorted(params Guid[] ids)
+		{
+			return ids.OrderBy(id => id).ToArray();
 		}
 
 		/// <summary>Stores a row of a table that has no model here (Category, SharedEntity, ...).</summary>
