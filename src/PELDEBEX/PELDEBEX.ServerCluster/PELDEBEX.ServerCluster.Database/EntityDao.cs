@@ -22,10 +22,11 @@ namespace PELDEBEX.ServerCluster.Database
 		public static IList<T> LoadAll<T>(Access access, string sql, Parameters parameters, int timeout = 30)
 		{
 			DataTable table = access.Query(sql, parameters, timeout);
+			PropertyInfo[] columns = Columns(typeof(T));
 			List<T> result = new List<T>();
 			foreach(DataRow row in table.Rows)
 			{
-				result.Add(IsSimple(typeof(T)) ? (T)ToValue(row[0], typeof(T)) : ToEntity<T>(row));
+				result.Add(IsSimple(typeof(T)) ? (T)ToValue(row[0], typeof(T)) : ToEntity<T>(row, columns));
 			}
 			return result;
 		}
@@ -43,10 +44,10 @@ namespace PELDEBEX.ServerCluster.Database
 				|| type == typeof(DateTime) || type == typeof(decimal);
 		}
 
-		private static T ToEntity<T>(DataRow row)
+		private static T ToEntity<T>(DataRow row, PropertyInfo[] columns)
 		{
 			T entity = Activator.CreateInstance<T>();
-			foreach(PropertyInfo property in Columns(typeof(T)))
+			foreach(PropertyInfo property in columns)
 			{
 				if(row.Table.Columns.Contains(property.Name))
 				{
@@ -84,7 +85,8 @@ namespace PELDEBEX.ServerCluster.Database
 	/// </summary>
 	public class EntityDao<T> where T : ModelBase, new()
 	{
-		private static readonly string[] ColumnNames = EntityDao.Columns(typeof(T)).Select(property => property.Name).ToArray();
+		private static readonly PropertyInfo[] Properties = EntityDao.Columns(typeof(T));
+		private static readonly string[] ColumnNames = Properties.Select(property => property.Name).ToArray();
 
 		public static T Load(Access access, string sql, Parameters parameters)
 		{
@@ -139,9 +141,9 @@ namespace PELDEBEX.ServerCluster.Database
 		private static Parameters ToParameters(T entity)
 		{
 			Parameters parameters = new Parameters();
-			foreach(string name in ColumnNames)
+			foreach(PropertyInfo property in Properties)
 			{
-				parameters.Add(name, typeof(T).GetProperty(name).GetValue(entity));
+				parameters.Add(property.Name, property.GetValue(entity));
 			}
 			return parameters;
 		}
