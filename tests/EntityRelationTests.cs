@@ -130,6 +130,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 
 			ContextHeader.SetHeader(Variables.UserId, user);
 			EntityRelationOps.DeleteAllBusinessRelations(access, EntityType.Category, category2);
+			EntityRelationOps.DeleteAllBusinessRelations(access, EntityType.Category, file1);
 			Assert.True(EntityRelationOps.Contains(access, EntityType.Category, category2, EntityType.File, file1, EntityRelationType.Business));
 			EntityRelationOps.DeleteAllBusinessRelations(access, EntityType.Category, category);
 			Assert.Empty(EntityRelationOps.LoadAllIds(access, EntityType.Category, category, EntityType.File, EntityRelationType.Business));

@@ -99,6 +99,10 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 			Store(EntityType.Category, category2, ItemType.Document, document, ItemDirection.Bothway);
 			ItemRelationOps.Delete(access, EntityType.Category, category1, ItemType.Document, document);
 			Assert.Equal(new[] { category2 }, ItemRelationOps.LoadAll(access, ItemType.Document, document).Select(r => r.LeftId));
+			ItemRelationOps.Update(access, EntityType.Category, category2, ItemType.Document, document, true);
+			Assert.Empty(ItemRelationOps.LoadAll(access, ItemType.Document, document));
+			Store(EntityType.Category, category2, ItemType.Document, document, ItemDirection.Bothway);
+			Assert.Single(ItemRelationOps.LoadAll(access, ItemType.Document, document));
 
 			ItemRelationOps.MoveSpecial(access, new ItemRelation(EntityType.Company, company, ItemType.Document, document, ItemDirection.Bothway), new Entity(EntityType.Category, category2));
 			Assert.Equal(new[] { company }, ItemRelationOps.LoadAll(access, ItemType.Document, document).Select(r => r.LeftId));

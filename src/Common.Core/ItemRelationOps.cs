@@ -256,7 +256,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("Direction", direction.ToString());
             parameters.Add("IsRemoved", removed);
 
-            string query = "Select @LeftType, @LeftId, @RightType, @RightId, @Direction, @Isremoved From ItemRelation Where @LeftType = LeftType And @LeftId = LeftId And @RightType = RightType And @RightId = RightId And @Direction = Direction";
+            string query = "Select @LeftType, @LeftId, @RightType, @RightId, @Direction, @Isremoved From ItemRelation Where @LeftType = LeftType And @LeftId = LeftId And @RightType = RightType And @RightId = RightId And @Direction = Direction And @IsRemoved = IsRemoved";
 
             return EntityDao<ItemRelation>.LoadAll(access, query, parameters).Count != 0;
         }
@@ -407,6 +407,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Update(access, entityType, entityId, itemType, itemId, ItemDirection.LeftToRight, isRemoved);
             Update(access, entityType, entityId, itemType, itemId, ItemDirection.RightToLeft, isRemoved);
+            Update(access, entityType, entityId, itemType, itemId, ItemDirection.Bothway, isRemoved);
         }
 
         /// <summary>

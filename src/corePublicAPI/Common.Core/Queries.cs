@@ -209,7 +209,7 @@ namespace PELDEBEX.ServerCluster.Common
                 WHERE P.OwnerId=@userId And P.IsRemoved = 0 And P.Id=@entityId
                 UNION
                 SELECT EntityType, EntityType EntityType2, EntityId, EntityId EntityId2 FROM SharedEntity SE
-                WHERE UserId=@userId AND IsRemoved=0 And SE.EntityId=@entityId
+                WHERE UserId=@userId AND IsRemoved=0 And SE.EntityId=@entityId And SE.EntityType=@entityType
                 ) Entity
                 ON 
                 (
@@ -321,6 +321,7 @@ namespace PELDEBEX.ServerCluster.Common
                 WHERE	LeftType=@left_type AND LeftId=@left_id AND
                             RightType=@right_type AND RightId=@right_id AND
                             Direction=@item_direction
+                ORDER BY IsRemoved
             ";
 
             public const string Count = @"
