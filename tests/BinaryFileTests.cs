@@ -12,7 +12,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		private readonly DateTime start = new DateTime(2026, 6, 1);
 
 		[Fact]
-		public void BinaryFileOps_LoadsAndChangesTheFilesOfADepotOrPath() // J8
+		public void BinaryFileOps_LoadsAndChangesTheFilesOfADepotOrPath()
 		{
 			BinaryFile first = Store(depot1, "/a", 10, start.AddDays(1), false);
 			BinaryFile current = Store(depot1, "/a", 20, start.AddDays(2), true);

@@ -48,7 +48,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		}
 
 		[Fact]
-		public void PlainRecords_AreInsertedReadUpdatedAndDeleted() // J10
+		public void PlainRecords_AreInsertedReadUpdatedAndDeleted()
 		{
 			Access access = TestDatabase.Open();
 			BinaryFile file = new BinaryFile { DepotId = Guid.NewGuid(), ObjectPath = "/a.txt", Size = 3, IsCurrent = true };

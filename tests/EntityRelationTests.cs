@@ -16,7 +16,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		private readonly Guid category = Guid.NewGuid(), file1 = Guid.NewGuid(), file2 = Guid.NewGuid(), tags = Guid.NewGuid();
 
 		[Fact]
-		public void NewEntityRelation_PutsTheSidesAsTheRulesSay() // J1
+		public void NewEntityRelation_PutsTheSidesAsTheRulesSay()
 		{
 			EntityRelation relation = EntityRelationBase.NewEntityRelation(EntityType.File, file1, EntityType.Category, category, EntityRelationType.Business);
 
@@ -47,7 +47,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		}
 
 		[Fact]
-		public void EntityRelationOps_StoresAndLoadsRelations() // J2
+		public void EntityRelationOps_StoresAndLoadsRelations()
 		{
 			EntityRelationOps.Insert(access, EntityType.File, file1, EntityType.Category, category, EntityRelationType.Business);
 			EntityRelationOps.Insert(access, new List<EntityRelation>
@@ -66,7 +66,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		}
 
 		[Fact]
-		public void EntityRelationOps_UpdatesMovesAndDeletesRelations() // J2
+		public void EntityRelationOps_UpdatesMovesAndDeletesRelations()
 		{
 			Guid file3 = Guid.NewGuid();
 			EntityRelation relation1 = new EntityRelation(EntityType.Category, category, EntityType.File, file1, EntityRelationType.Business);
@@ -115,7 +115,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		}
 
 		[Fact]
-		public void BusinessAndProjectRelations_OfTheEntitiesAUserOwnsOrShares() // J3
+		public void BusinessAndProjectRelations_OfTheEntitiesAUserOwnsOrShares()
 		{
 			Guid user = Guid.NewGuid(), category2 = Guid.NewGuid();
 			TestDatabase.Row(access, "Category", ("Id", category), ("OwnerId", user));

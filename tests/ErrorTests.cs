@@ -10,7 +10,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 	public class ErrorTests
 	{
 		[Fact]
-		public void Load_LogsTheException_AndThrowsItsCoreException() // J11
+		public void Load_LogsTheException_AndThrowsItsCoreException()
 		{
 			LogProvider provider = new LogProvider();
 			AppLogger.Factory.AddProvider(provider);

@@ -14,7 +14,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		private readonly Guid document = Guid.NewGuid(), user1 = Guid.NewGuid(), user2 = Guid.NewGuid();
 
 		[Fact]
-		public void ItemNewOps_StoresAndLoadsTheFlags() // J6
+		public void ItemNewOps_StoresAndLoadsTheFlags()
 		{
 			DateTime since = DateTime.Now.AddHours(-1);
 			ItemNew old = Flag(user1, document, since.AddMinutes(-1));

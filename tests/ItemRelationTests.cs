@@ -19,7 +19,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		private readonly Guid document = Guid.NewGuid(), task = Guid.NewGuid(), user = Guid.NewGuid();
 
 		[Fact]
-		public void LoadAll_GivesTheLiveRelationsItsParametersName() // J4
+		public void LoadAll_GivesTheLiveRelationsItsParametersName()
 		{
 			ItemRelation r1 = Store(EntityType.Category, category1, ItemType.Document, document, ItemDirection.LeftToRight);
 			ItemRelation r2 = Store(EntityType.Category, category2, ItemType.Document, document, ItemDirection.RightToLeft);
@@ -43,7 +43,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		}
 
 		[Fact]
-		public void Insert_StoresTheRelation_AndSendsItsMessageToTheItemsUsers() // J5
+		public void Insert_StoresTheRelation_AndSendsItsMessageToTheItemsUsers()
 		{
 			Guid reader1 = Guid.NewGuid(), reader2 = Guid.NewGuid();
 			ItemNewOps.Insert(access, new List<ItemNew>

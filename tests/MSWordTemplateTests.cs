@@ -10,7 +10,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 		private readonly Access access = TestDatabase.Open();
 
 		[Fact]
-		public void MSWordTemplateOps_StoresEachTemplateWithItsOwnMappings() // J9
+		public void MSWordTemplateOps_StoresEachTemplateWithItsOwnMappings()
 		{
 			MSWordTemplate report = Template(MSWordTemplateType.Report, true, 2);
 			MSWordTemplate letter = Template(MSWordTemplateType.Letter, false, 1);

@@ -9,7 +9,7 @@ namespace PELDEBEX.ServerCluster.Common.Tests
 	public class PropertyRelationTests
 	{
 		[Fact]
-		public void PropertyRelationBase_ActsOnTheRelationNamedByAllFourEnds_OfTwoPropertiesOfOneType() // J7
+		public void PropertyRelationBase_ActsOnTheRelationNamedByAllFourEnds_OfTwoPropertiesOfOneType()
 		{
 			Access access = TestDatabase.Open();
 			Guid category = Guid.NewGuid(), label1 = Guid.NewGuid(), label2 = Guid.NewGuid();
