@@ -200,7 +200,7 @@ namespace PELDEBEX.ServerCluster.Common
         /// <returns>用户Id列表</returns>
         public static IList<Guid> LoadAllUserIds(Access access, ItemType itemType, Guid itemId)
         {
-            string command = Queries.ItemRelation.LoadAllByItem;
+            string command = Queries.ItemRelation.LoadAllUserIdsByItem;
             Parameters parameters = new Parameters();
 
             parameters.Add("itemType", itemType.ToString());

@@ -395,7 +395,7 @@ namespace PELDEBEX.ServerCluster.Common
                        Direction=@direction
             ";
 
-            public static string LoadAllByItem = @"
+            public static string LoadAllUserIdsByItem = @"
                 SELECT DISTINCT UserId FROM ItemNew
                 WHERE ItemType = @itemType AND ItemId=@itemId 
                         AND IsRemoved=0
