@@ -23,7 +23,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Parameters parameters = new Parameters();
 
-            string query = Queries.ItemRelation.LoadAllByEntity2;
+            string query = Queries.ItemRelation.LoadAllByEntityTypeEntityIdItemType;
             parameters.Add("LeftType", entityType.ToString());
             parameters.Add("LeftId", entityId);
             parameters.Add("RightType", itemType.ToString());
@@ -43,7 +43,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Parameters parameters = new Parameters();
 
-            string query = Queries.ItemRelation.LoadAllByTypeAndId2;
+            string query = Queries.ItemRelation.LoadAllByEntityTypeItemTypeItemId;
             parameters.Add("LeftType", entityType.ToString());
             parameters.Add("RightId", itemId);
             parameters.Add("RightType", itemType.ToString());
@@ -106,7 +106,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Parameters parameters = new Parameters();
 
-            string query = Queries.ItemRelation.LoadAllByItem5;
+            string query = Queries.ItemRelation.LoadAllByItemTypeItemId;
             parameters.Add("RightId", itemId);
             parameters.Add("RightType", itemType.ToString());
 
@@ -143,7 +143,7 @@ namespace PELDEBEX.ServerCluster.Common
         {
             Parameters parameters = new Parameters();
 
-            string query = Queries.ItemRelation.LoadAllByItem5;
+            string query = Queries.ItemRelation.LoadAllByItemTypeItemId;
             parameters.Add("UserId", userId);
             parameters.Add("RightId", itemId);
             parameters.Add("RightType", itemType.ToString());

@@ -186,7 +186,7 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("rightType", rightType.ToString());
             parameters.Add("type", type.ToString());
 
-            IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAllEntity2, parameters, 120);
+            IList<EntityRelation> relations = EntityDao<EntityRelation>.LoadAll(access, Queries.EntityRelation.LoadAllEntityByRightType, parameters, 120);
 
             Delete(access, relations);
         }

@@ -78,7 +78,7 @@ namespace PELDEBEX.ServerCluster.Common
                 WHERE IsRemoved=0 AND RightType=@leftType2 AND RightId=@leftId2 AND Type=@type2
             ";
 
-            public const string LoadAllEntity2 = @"
+            public const string LoadAllEntityByRightType = @"
                 SELECT * FROM EntityRelation
                 WHERE IsRemoved=0 AND LeftType=@leftType1 AND LeftId=@leftId1 AND RightType=@rightType1 AND Type=@type1
                 UNION ALL
@@ -340,7 +340,7 @@ namespace PELDEBEX.ServerCluster.Common
                             Direction=@direction AND IsRemoved=@removed
             ";
 
-            public static readonly string LoadAllByEntity2 = @"
+            public static readonly string LoadAllByEntityTypeEntityIdItemType = @"
                 SELECT * FROM ItemRelation
                 WHERE RightType=@rightType AND IsRemoved=0 AND 
                        LeftType=@leftType AND LeftId=@leftId";
@@ -359,7 +359,7 @@ namespace PELDEBEX.ServerCluster.Common
                             IsRemoved=@isRemoved
             ";
 
-            public static readonly string LoadAllByItem5 = @"
+            public static readonly string LoadAllByItemTypeItemId = @"
                 SELECT * FROM ItemRelation
                 WHERE RightType = @rightType AND RightId=@rightId 
                         AND IsRemoved=0
@@ -371,7 +371,7 @@ namespace PELDEBEX.ServerCluster.Common
                 WHERE	IR.RightType=@rightType AND IR.RightId=@rightId AND IR.IsRemoved=0
                         AND SE.UserId=@userId AND SE.IsRemoved=0
             ";
-            public static readonly string LoadAllByTypeAndId2 = @"
+            public static readonly string LoadAllByEntityTypeItemTypeItemId = @"
                 SELECT * FROM ItemRelation
                 WHERE LeftType=@leftType AND RightType=@rightType AND RightId=@rightId AND IsRemoved=0
             ";
