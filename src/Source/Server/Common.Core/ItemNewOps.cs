@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using PELDEBEX.ServerCluster.Database;
 using PELDEBEX.ServerCluster.Object;
-using PELDEBEX.ServerCluster.Relation;
 
 namespace PELDEBEX.ServerCluster.Common
 {
@@ -67,9 +66,9 @@ namespace PELDEBEX.ServerCluster.Common
             parameters.Add("user_id", itemNew.UserId);
             parameters.Add("item_direction", itemNew.Direction.ToString());
 
-            IList<ItemRelation> rights = EntityDao<ItemRelation>.LoadAll(access, Queries.ItemNew.ItemNewExistsQuery, parameters, timeout: 120);
+            IList<ItemNew> itemNews = EntityDao<ItemNew>.LoadAll(access, Queries.ItemNew.ItemNewExistsQuery, parameters, timeout: 120);
 
-            return rights.Count > 0;
+            return itemNews.Count > 0;
         }
 
         public static void Update(Access access, ItemNew itemNew)
